@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AtomicBomb : MonoBehaviour {
+	public GameObject explosion;
+	public float position;
+	
+	private void OnClick() {
+	    Instantiate(explosion, new Vector3(0, -position, position), new Quaternion(0,0,0,0));
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+ 
+public class ButtonCloseLoadoutWarning : MonoBehaviour {
+	
+	void OnClick ()
+	{
+		Messenger.Broadcast ( "CloseLoadoutWarning" );
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonDebtYes : MonoBehaviour 
+{
+	void OnClick ()
+	{
+		Messenger.Broadcast("CloseDebt");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonInAppOkay : MonoBehaviour 
+{
+	void OnClick ()
+	{
+		Messenger.Broadcast("HideInAppNotification");
+	}
+}

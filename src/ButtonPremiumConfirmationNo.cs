@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonPremiumConfirmationNo : MonoBehaviour 
+{
+	void OnClick ()
+	{
+		Messenger.Broadcast("CloseConfirmation");
+	}
+}

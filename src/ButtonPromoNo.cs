@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonPromoNo : MonoBehaviour
+{
+	void OnClick ()
+	{
+		Messenger.Broadcast("PromoClickNo");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonPromoYes : MonoBehaviour
+{
+	void OnClick ()
+	{
+		Messenger.Broadcast("PromoClickYes");
+	}
+}

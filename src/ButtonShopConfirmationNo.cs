@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonShopConfirmationNo : MonoBehaviour 
+{
+	void OnClick ()
+	{
+		Messenger.Broadcast("CloseConfirmation");
+	}
+}

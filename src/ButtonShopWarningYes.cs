@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonShopWarningYes : MonoBehaviour
+{	
+	void OnClick ()
+	{
+		Messenger.Broadcast("CloseWarning");
+	}
+}

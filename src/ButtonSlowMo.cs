@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ButtonSlowMo : MonoBehaviour {
+	private void OnClick() {
+		Messenger.Broadcast("SlowMotion");
+	}
+}

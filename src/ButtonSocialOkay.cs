@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonSocialOkay : MonoBehaviour 
+{
+	void OnClick ()
+	{
+		Messenger.Broadcast("HideSocialNotification");
+	}
+}

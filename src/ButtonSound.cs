@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ButtonSound : MonoBehaviour {
+	public string soundName;
+	
+	void OnClick() {
+		if(soundName != string.Empty) {
+			AudioController.Play(soundName);
+		}
+	}
+}

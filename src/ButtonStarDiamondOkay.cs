@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonStarDiamondOkay : MonoBehaviour 
+{
+	void OnClick ()
+	{
+		Messenger.Broadcast("HideStarDiamondNotification");
+	}
+}

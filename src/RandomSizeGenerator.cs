@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class RandomSizeGenerator : MonoBehaviour
+{
+	public float threshold;
+	
+	[HideInInspector]
+	public float multiplier;
+
+	void Start ()
+	{
+		multiplier = Random.Range(1 - threshold, 1 + threshold);
+		transform.localScale = new Vector3(transform.localScale.x * multiplier, transform.localScale.y * multiplier, transform.localScale.z * multiplier);
+	}
+}
