@@ -1,0 +1,40 @@
+// Stand-in for the Twitter Android plugin: log-in and posting succeed at once and raise the events the callers wait for.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class TwitterAndroid
+{
+	public static string ConsumerKey { get; private set; }
+	static bool loggedIn;
+	public static readonly List<string> Posts = new List<string>();
+
+	static TwitterAndroid() { Engine.Resetting += () => { ConsumerKey = null; loggedIn = false; Posts.Clear(); }; }
+
+	public static void init(string consumerKey, string consumerSecret) { ConsumerKey = consumerKey; }
+	public static bool isLoggedIn() { return loggedIn; }
+
+	public static void showLoginDialog()
+	{
+		loggedIn = true;
+		TwitterAndroidManager.RaiseLogin("player");
+	}
+
+	public static void postUpdate(string update)
+	{
+		Posts.Add(update);
+		TwitterAndroidManager.RaisePosted(update);
+	}
+}
+
+public static class TwitterAndroidManager
+{
+	static TwitterAndroidManager() { Engine.Resetting += () => { loginDidSucceedEvent = null; requestSucceededEvent = null; requestFailedEvent = null; }; }
+
+	public static event Action<string> loginDidSucceedEvent;
+	public static event Action<object> requestSucceededEvent;
+	public static event Action<string> requestFailedEvent;
+
+	internal static void RaiseLogin(string username) { if (loginDidSucceedEvent != null) loginDidSucceedEvent(username); }
+	internal static void RaisePosted(object result) { if (requestSucceededEvent != null) requestSucceededEvent(result); }
+}

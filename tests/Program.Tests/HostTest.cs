@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the engine afresh, with its own saved-preferences file, and builds its scene as a host would.
+public abstract class HostTest : IDisposable
+{
+	protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+
+	protected HostTest()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+		Engine.Reset();
+		UnityEngine.Random.seed = 7;
+	}
+
+	public virtual void Dispose()
+	{
+		Engine.Reset();
+		if (File.Exists(prefsFile)) File.Delete(prefsFile);
+	}
+
+	// A new start of the game with the same saved preferences.
+	protected static void Restart()
+	{
+		Engine.Reset();
+		UnityEngine.Random.seed = 7;
+	}
+
+	protected static GameObject Obj(string name, string tag = "Untagged", GameObject parent = null)
+	{
+		GameObject go = new GameObject(name);
+		go.tag = tag;
+		if (parent != null) go.transform.parent = parent.transform;
+		return go;
+	}
+
+	protected static T Add<T>(GameObject go, Action<T> set = null) where T : Component
+	{
+		T c = go.AddComponent<T>();
+		if (set != null) set(c);
+		return c;
+	}
+
+	protected static T Build<T>(Func<T> builder)
+	{
+		T result = default(T);
+		Engine.Build(() => result = builder());
+		return result;
+	}
+
+	protected static void Click(GameObject go) { go.SendMessage("OnClick"); }
+	protected static string Shown(GameObject label) { return label.GetComponent<tk2dTextMesh>().shownText; }
+}
