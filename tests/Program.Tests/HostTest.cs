@@ -30,13 +30,7 @@ public abstract class HostTest : IDisposable
 		UnityEngine.Random.seed = 7;
 	}
 
-	protected static GameObject Obj(string name, string tag = "Untagged", GameObject parent = null)
-	{
-		GameObject go = new GameObject(name);
-		go.tag = tag;
-		if (parent != null) go.transform.parent = parent.transform;
-		return go;
-	}
+	protected static GameObject Obj(string name, string tag = "Untagged", GameObject parent = null) { return Scenes.Obj(name, tag, parent); }
 
 	protected static T Add<T>(GameObject go, Action<T> set = null) where T : Component
 	{
