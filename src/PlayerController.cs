@@ -107,6 +107,7 @@ public class PlayerController : MonoBehaviour, ITFSMClient {
 			Messenger.Broadcast("PlayerStartFire");
 			Messenger.Broadcast("StartEnemySpawner");
 			Messenger.Broadcast("StartObstacleSpawner");
+			Messenger.Broadcast("StartLevel");
 		}
 	}
 	#endregion

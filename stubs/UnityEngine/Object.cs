@@ -7,7 +7,13 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool destroyed;
-		public string name { get; set; }
+		string objectName;
+		// A component shares its object's name.
+		public string name
+		{
+			get { Component c = this as Component; return c != null && c.owner != null ? c.owner.name : objectName; }
+			set { Component c = this as Component; if (c != null && c.owner != null) c.owner.name = value; else objectName = value; }
+		}
 
 		// A destroyed object compares equal to null, as the engine's objects do.
 		static bool Gone(Object o) { return (object)o == null || o.destroyed; }

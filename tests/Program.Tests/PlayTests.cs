@@ -1,0 +1,18 @@
+using UnityEngine;
+using Xunit;
+
+public class PlayTests : HostTest
+{
+	[Fact]
+	public void AStageRunEndsOnTheScoreScreenWithTheGainedGold()
+	{
+		GameData data = Program.Play(1, 1, 3, 300);
+		Assert.NotNull(data);
+		Assert.Equal("RBRScore", Application.loadedLevelName);
+		Assert.True(Program.LastRun.totalKillAmt > 0);
+		Assert.True(data.playerGainedScore > 0);
+		Assert.Equal(data.playerGainedScore, data.gold);
+		Assert.Equal(3, data.progression);
+		Assert.Empty(Engine.Errors);
+	}
+}
