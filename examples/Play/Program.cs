@@ -35,13 +35,7 @@ public static class Program
 	public static GameData Play(int chapter, int level, int stage, float maxSeconds)
 	{
 		UnityEngine.Random.seed = 1;
-		Scenes.RegisterRun();
-		GameData data = null;
-		Engine.Build(() => data = Scenes.GameData().GetComponent<GameData>());
-		data.chapter = chapter;
-		data.level = level;
-		data.stage = stage;
-		Application.LoadLevel("RBRLoading");
+		GameData data = Scenes.StartStage(chapter, level, stage);
 		LastRun = null;
 		float t = 0;
 		bool ended = Engine.RunUntil(() =>

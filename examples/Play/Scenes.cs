@@ -69,6 +69,19 @@ public static class Scenes
 		RegisterPrefabs();
 	}
 
+	// The first scene's Game Data (with what was saved), the stage chosen, and RBRLoading on its way as a menu click sends it.
+	public static GameData StartStage(int chapter, int level, int stage)
+	{
+		RegisterRun();
+		GameData data = null;
+		Engine.Build(() => data = GameData().GetComponent<GameData>());
+		data.chapter = chapter;
+		data.level = level;
+		data.stage = stage;
+		Application.LoadLevel("RBRLoading");
+		return data;
+	}
+
 	public static void Loading()
 	{
 		GameObject picture = Sprite("Loading Picture");
