@@ -13,6 +13,7 @@ public abstract class HostTest : IDisposable
 	protected HostTest()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		Engine.Reset();
 		UnityEngine.Random.seed = 7;
 	}
