@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 // The start: plays one stage (chapter level stage, default 1 1 3) from the loading screen to the score count,
-// steering by tilt as a player would, and prints what the game computed. The engine's log goes to standard error.
+// steering by tilt and closing the tutorial as a player would, and prints what the game computed. The engine's log
+// goes to standard error.
 public static class Program
 {
 	public static int Main(string[] args)
@@ -44,6 +45,8 @@ public static class Program
 			Input.SetAcceleration(new Vector3(0, 0.5f * Mathf.Sin(t), 0));
 			GameObject level0 = GameObject.FindGameObjectWithTag("Level Controller");
 			if (level0 != null) LastRun = level0.GetComponent<ScoreCalculator>();
+			GameObject okay = GameObject.Find("Tutorial Okay");
+			if (okay != null) okay.SendMessage("OnClick");
 			return Application.loadedLevelName == "RBRScore";
 		}, maxSeconds);
 		if (!ended) return null;

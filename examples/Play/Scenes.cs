@@ -179,6 +179,8 @@ public static class Scenes
 			t.spriteTutorials = new[] { Sprite("Tutorial Tilt", tutorial), Sprite("Tutorial Melee", tutorial) };
 			t.labelTutorial = Label("Tutorial Text", tutorial);
 		});
+		// The tutorial's okay button resumes the game.
+		Add<ButtonGamePlayResume>(Obj("Tutorial Okay", "Untagged", tutorial), b => b.pauseScreen = pauseScreen);
 
 		GameObject player = Obj("Player", "Player Object");
 		Box(player, 8, 8);
@@ -220,6 +222,9 @@ public static class Scenes
 		Sprite("Multiplier Notice", hud).AddComponent<MultiplierNotice>();
 		Obj("Fire", "Untagged", hud).AddComponent<ButtonGamePlayFire>();
 		Obj("Reload", "Untagged", hud).AddComponent<ButtonGamePlayReload>();
+		// Debug buttons.
+		Obj("Slow Motion", "Untagged", hud).AddComponent<ButtonSlowMo>();
+		Obj("Next Stage", "Untagged", hud).AddComponent<ButtonGamePlayNext>();
 
 		GameObject cloud = FieldItem<CloudController>(Engine.Prefab("cloud"), 0);
 		Obj("Obstacle Spawner").AddComponent<ObstacleSpawner>();
@@ -331,13 +336,23 @@ public static class Scenes
 
 	static void RegisterPrefabs()
 	{
+		// The launcher's blast hurts the zombies it reaches by the damage its round writes on it, and knocks them back.
+		GameObject blast = Engine.Prefab("explosion");
+		blast.tag = "Explosion";
+		Box(blast, 30, 30);
+		Add<FieldFallingObject>(blast, f => { f.ignorePlayer = true; f.speedPenaltyRank = 1; f.itemDuration = 0.3f; f.deathTime = 0.1f; f.soundEffect = ""; });
 		for (int n = 1; n <= 4; n++)
 			for (int l = 1; l <= 4; l++)
 			{
 				GameObject bullet = Engine.Resource("projectile/bullet" + n + "_" + l);
 				bullet.tag = "Player Bullet";
 				Box(bullet, 2, 2);
-				Add<Bullet>(bullet, b => { b.speed = 200; b.duration = 2; });
+				// Handgun and machine-gun rounds, short-lived shotgun pellets; the launcher's heavy rounds go through
+				// every zombie (tiers 1-2), its explosive rounds blow up (tiers 3-4).
+				Bullet b = n < 4 ? bullet.AddComponent<Bullet>() : l < 3 ? bullet.AddComponent<BulletSniper>() : bullet.AddComponent<BulletExplosive>();
+				b.speed = n < 4 ? 200 : 150;
+				b.duration = n == 3 ? 0.4f : 2;
+				if (n == 4 && l > 2) b.explosion = blast;
 			}
 		for (int l = 1; l <= 3; l++)
 		{
@@ -345,6 +360,18 @@ public static class Scenes
 			slash.tag = "Melee";
 			Box(slash, 40, 30);
 			Add<MeleeSlash>(slash, m => { m.duration = 0.3f; m.soundEffect = ""; });
+		}
+		// The player's clips: the run at three paces and the slash of each melee level.
+		string[] run = new string[8];
+		for (int i = 0; i < 8; i++) run[i] = "player_run" + (i + 1);
+		tk2dAnimatedSprite.RegisterClip("PlayerRunNormal", 12, true, run);
+		tk2dAnimatedSprite.RegisterClip("PlayerRunFast", 18, true, run);
+		tk2dAnimatedSprite.RegisterClip("PlayerRunSlow", 8, true, run);
+		for (int l = 1; l <= 3; l++)
+		{
+			string[] slash = new string[7];
+			for (int i = 0; i < 7; i++) slash[i] = "melee" + l + "_" + (i + 1);
+			tk2dAnimatedSprite.RegisterClip("PlayerMelee" + l, 14, false, slash);
 		}
 		Effect(Engine.Resource("projectile/effectBulletHit"), 0.2f);
 		Effect(Engine.Resource("projectile/effectMeleeHit"), 0.2f);
