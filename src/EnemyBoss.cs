@@ -255,7 +255,7 @@ public class EnemyBoss : Enemy, ITFSMClient {
 	*/
 	public override IEnumerator EnemyDead(float after) {
 
-		Messenger.Broadcast("BossDied");
+		Messenger.Broadcast("BossDead");
 
 		return base.EnemyDead(after);
 	}

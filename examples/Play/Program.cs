@@ -31,6 +31,21 @@ public static class Program
 	// The score keeper of the last stage played.
 	public static ScoreCalculator LastRun;
 
+	// The tilt that lines the gun up with the nearest zombie still coming up the field (the fallback tilt if none).
+	public static float Aim(float tilt)
+	{
+		GameObject player = GameObject.FindGameObjectWithTag("Player Object");
+		if (player == null) return tilt;
+		Vector3 p = player.transform.position;
+		float nearest = float.MinValue;
+		foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy Object"))
+		{
+			Vector3 e = enemy.transform.position;
+			if (e.z < p.z - 12 && e.z > nearest) { nearest = e.z; tilt = Mathf.Clamp((p.x - e.x) / 4, -1, 1); }
+		}
+		return tilt;
+	}
+
 	// Plays the stage; the Game Data once the score screen has shown, or null if it did not end in time.
 	public static GameData Play(int chapter, int level, int stage, float maxSeconds)
 	{
@@ -41,7 +56,7 @@ public static class Program
 		bool ended = Engine.RunUntil(() =>
 		{
 			t += Engine.FrameTime;
-			Input.SetAcceleration(new Vector3(0, 0.5f * Mathf.Sin(t), 0));
+			Input.SetAcceleration(new Vector3(0, Aim(0.5f * Mathf.Sin(t)), 0));
 			GameObject level0 = GameObject.FindGameObjectWithTag("Level Controller");
 			if (level0 != null) LastRun = level0.GetComponent<ScoreCalculator>();
 			return Application.loadedLevelName == "RBRScore";

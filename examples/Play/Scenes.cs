@@ -179,6 +179,7 @@ public static class Scenes
 			t.spriteTutorials = new[] { Sprite("Tutorial Tilt", tutorial), Sprite("Tutorial Melee", tutorial) };
 			t.labelTutorial = Label("Tutorial Text", tutorial);
 		});
+		Add<ButtonGamePlayResume>(Obj("Tutorial Okay", "Untagged", tutorial), b => b.pauseScreen = pauseScreen);
 
 		GameObject player = Obj("Player", "Player Object");
 		Box(player, 8, 8);
@@ -290,24 +291,76 @@ public static class Scenes
 	}
 
 	// A walker: runs up the field at its speed, attacks the player it reaches, dies at 0 health.
-	public static GameObject Enemy<T>(GameObject prefab, float speed, float health, int currency) where T : Enemy
+	// Its collider is deep enough to touch the player it shadows 10 behind.
+	public static GameObject Enemy<T>(GameObject prefab, float speed, float health, int currency, Action<T> set = null) where T : Enemy
 	{
 		prefab.tag = "Enemy Object";
-		Box(prefab, 10, 10);
+		Box(prefab, 10, 14);
 		GameObject attack = Engine.Prefab(prefab.name + "Attack");
 		attack.tag = "Enemy Attack";
 		Box(attack, 10, 10);
 		Add<FieldEnemyAttacked>(attack, a => { a.sprite = Sprite("Attack Sprite", attack); a.attackDuration = 0.5f; a.hangTime = 1; a.soundEffect = ""; });
 		Add<T>(prefab, e =>
 		{
-			e.zombieSprite = Sprite("Zombie Sprite", prefab);
+			e.zombieSprite = Obj("Zombie Sprite", "Untagged", prefab);
+			e.zombieSprite.AddComponent<tk2dAnimatedSprite>();
 			e.objAttack = attack;
+			e.objDeath = Effect(Engine.Prefab(prefab.name + "Death"), 0.3f);
+			e.objCorpse = Engine.Prefab(prefab.name + "Corpse");
+			e.objCorpse.AddComponent<tk2dSprite>();
+			Add<FieldItemController>(e.objCorpse, f => f.soundEffect = "");
+			e.objMeleeHit = (GameObject)Resources.Load("projectile/effectMeleeHit");
 			e.speed = speed;
 			e.maxHealth = health;
 			e.power = 10;
 			e.currency = currency;
+			if (set != null) set(e);
 		});
 		return prefab;
+	}
+
+	// A bullet an enemy fires up the field at the player.
+	public static GameObject EnemyBullet(string name)
+	{
+		GameObject bullet = Engine.Prefab(name);
+		Box(bullet, 3, 3);
+		Add<BulletEnemy>(bullet, b => { b.speed = 60; b.damage = 10; b.destroyOnPlayer = true; b.destroyOnObstacle = true; });
+		return bullet;
+	}
+
+	// The enemy types EnemySpawner loads by path (kind, chapter, look): kind 2 are chargers, 3 zigzagging walkers, 4 and
+	// 5 shooters (5 with a faster, wilder gun); a kind is tougher and pays more in a later chapter. The boss of 3-3-5
+	// walks in with a minigun on its back.
+	static void RegisterEnemies()
+	{
+		GameObject exclamation = Effect(Engine.Prefab("exclamation"), 1.8f);
+		GameObject shot = EnemyBullet("enemyBullet");
+		foreach (int type in new[] { 211, 212, 221, 231, 311, 312, 321, 331, 421, 431, 432, 521, 531 })
+		{
+			int kind = type / 100, chapter = type / 10 % 10;
+			GameObject prefab = Engine.Resource("enemies/enemy_" + type);
+			if (kind == 2) Enemy<EnemyCharger>(prefab, 8, 10 * (kind + chapter), 5 * (kind + chapter), c => c.spriteExclamation = exclamation);
+			else if (kind == 3) Enemy<Enemy>(prefab, 6, 10 * (kind + chapter), 5 * (kind + chapter), e => e.isZigZag = true);
+			else Enemy<EnemyShooter>(prefab, 5, 10 * (kind + chapter), 5 * (kind + chapter), s =>
+			{
+				s.objBullet = shot;
+				s.shotCooldown = 7 - kind;
+				s.accuracy = kind == 4 ? 100 : 70;
+			});
+		}
+
+		GameObject boss = Engine.Resource("enemies/enemyBoss");
+		GameObject gun = Obj("Minigun", "Untagged", boss);
+		Add<EnemyMinigun>(gun, m =>
+		{
+			m.sprite = Obj("Minigun Sprite", "Untagged", gun);
+			m.sprite.AddComponent<tk2dAnimatedSprite>();
+			m.muzzle = Obj("Muzzle", "Untagged", gun);
+			m.objBullet = EnemyBullet("minigunBullet");
+		});
+		Enemy<EnemyBoss>(boss, 5, 600, 500, b => { b.objGun = gun; b.enrageHealth = 200; });
+		boss.tag = "Boss Object";
+		boss.GetComponent<BoxCollider>().size = new Vector3(40, 200, 30);
 	}
 
 	// An item that scrolls past with the field.
@@ -350,6 +403,7 @@ public static class Scenes
 		Effect(Engine.Resource("projectile/effectMeleeHit"), 0.2f);
 		Effect(Engine.Resource("floating/hit_effect"), 0.2f);
 		Enemy<EnemyPowerUp>(Engine.Resource("enemy_powerUp"), 5, 20, 20);
+		RegisterEnemies();
 
 		GameObject warning = Engine.Resource("obstacles/obstWarning");
 		Add<ObstacleWarning>(warning, w => { w.spawnDelay = 1; w.obstNums = new int[2]; w.obstSizes = new int[2]; w.obstPos = new int[2]; });
