@@ -290,8 +290,8 @@ public static class Scenes
 		});
 	}
 
-	// A walker: runs up the field at its speed, attacks the player it reaches, dies at 0 health.
-	// Its collider is deep enough to touch the player it shadows 10 behind.
+	// A walker (or the kind whose own fields `set` gives): runs up the field at its speed, attacks the player it reaches,
+	// dies at 0 health in a burst, leaving a corpse. Its collider is deep enough to touch the player it shadows 10 behind.
 	public static GameObject Enemy<T>(GameObject prefab, float speed, float health, int currency, Action<T> set = null) where T : Enemy
 	{
 		prefab.tag = "Enemy Object";
@@ -337,11 +337,11 @@ public static class Scenes
 		GameObject shot = EnemyBullet("enemyBullet");
 		foreach (int type in new[] { 211, 212, 221, 231, 311, 312, 321, 331, 421, 431, 432, 521, 531 })
 		{
-			int kind = type / 100, chapter = type / 10 % 10;
+			int kind = type / 100, toughness = kind + type / 10 % 10;
 			GameObject prefab = Engine.Resource("enemies/enemy_" + type);
-			if (kind == 2) Enemy<EnemyCharger>(prefab, 8, 10 * (kind + chapter), 5 * (kind + chapter), c => c.spriteExclamation = exclamation);
-			else if (kind == 3) Enemy<Enemy>(prefab, 6, 10 * (kind + chapter), 5 * (kind + chapter), e => e.isZigZag = true);
-			else Enemy<EnemyShooter>(prefab, 5, 10 * (kind + chapter), 5 * (kind + chapter), s =>
+			if (kind == 2) Enemy<EnemyCharger>(prefab, 8, 10 * toughness, 5 * toughness, c => c.spriteExclamation = exclamation);
+			else if (kind == 3) Enemy<Enemy>(prefab, 6, 10 * toughness, 5 * toughness, e => e.isZigZag = true);
+			else Enemy<EnemyShooter>(prefab, 5, 10 * toughness, 5 * toughness, s =>
 			{
 				s.objBullet = shot;
 				s.shotCooldown = 7 - kind;

@@ -42,13 +42,13 @@ public class EnemyTests : HostTest
 		return found;
 	}
 
-	// What appeared on the field with the tag while stepping: its name, when and where, and its enemy script.
-	static List<(string name, float time, Vector3 at, Enemy enemy)> Watch(float seconds, string tag = "Enemy Object", Func<bool> until = null)
+	// The enemies that came on the field while stepping: name, when and where, and the enemy script.
+	static List<(string name, float time, Vector3 at, Enemy enemy)> Watch(float seconds, Func<bool> until = null)
 	{
 		var seen = new Dictionary<GameObject, (string, float, Vector3, Enemy)>();
 		Engine.RunUntil(() =>
 		{
-			foreach (GameObject e in GameObject.FindGameObjectsWithTag(tag))
+			foreach (GameObject e in GameObject.FindGameObjectsWithTag("Enemy Object"))
 				if (!seen.ContainsKey(e)) seen[e] = (e.name, Time.time, e.transform.position, e.GetComponent<Enemy>());
 			return until != null && until();
 		}, seconds);
@@ -189,5 +189,170 @@ public class EnemyTests : HostTest
 		Assert.True(Engine.RunUntil(() => walker.CurrentState is Enemy.Die, 5));
 		Assert.True(walker.transform.position.z < -120);
 		Assert.True(Score.totalKillAmt > 0);
+	}
+
+	[Fact]
+	public void AChargerBlinksThenChargesThroughThePlayerAndOffTheField()
+	{
+		Stage(3, 3, 4, d => d.weapon = 0);
+		EnemyCharger charger = Await("enemy_231", 10).GetComponent<EnemyCharger>();
+		var states = new List<Type>();
+		float health = 0, hit = -1;
+		Engine.RunUntil(() =>
+		{
+			if (charger == null) return true;
+			SteerTo(charger.gameObject);
+			if (charger.CurrentState != null && (states.Count == 0 || states.Last() != charger.CurrentState.GetType())) states.Add(charger.CurrentState.GetType());
+			// The step it reaches the player in its charge.
+			if (hit < 0 && charger.transform.position.z > Player.transform.position.z - 11) hit = health - Player.playerHealth;
+			health = Player.playerHealth;
+			return false;
+		}, 15);
+		Assert.Equal(new[] { typeof(EnemyCharger.RunNormal), typeof(EnemyCharger.Blinking), typeof(EnemyCharger.Charge) }, states);
+		Assert.Equal(charger.chargeTime, charger.chargeCounter);
+		Assert.Equal(charger.power, hit);
+		Assert.Equal(0, Score.totalKillAmt);
+	}
+
+	[Fact]
+	public void AShooterHoldsBackAndItsBulletsHurtThePlayer()
+	{
+		Stage(2, 2, 1, d => d.weapon = 0);
+		EnemyShooter shooter = Await("enemy_42", 10).GetComponent<EnemyShooter>();
+		float health = 0;
+		BulletEnemy shot = null;
+		Assert.True(Engine.RunUntil(() =>
+		{
+			SteerTo(shooter.gameObject);
+			shot = shot ?? GameObject.Find("enemyBullet(Clone)")?.GetComponent<BulletEnemy>();
+			if ((object)shot != null && shot == null) return true;
+			health = Player.playerHealth;
+			return false;
+		}, 10));
+		Assert.Equal(-50, shooter.transform.position.z);
+		Assert.Equal(health - shot.damage, Player.playerHealth);
+		Assert.Equal("portrait_hit", GameObject.Find("Status Portrait").GetComponent<tk2dSprite>().spriteName);
+	}
+
+	[Fact]
+	public void AShotPowerUpCarrierDropsAPowerUpWhereItDies()
+	{
+		Stage(1, 1, 3, d => { d.upgradeLevels[4] = 1; d.upgradeLevels[8] = 3; });
+		EnemyPowerUp carrier = Await("enemy_powerUp", 10).GetComponent<EnemyPowerUp>();
+		Vector3 at = Vector3.zero;
+		Assert.True(Engine.RunUntil(() => { SteerTo(carrier.gameObject); at = carrier.transform.position; return carrier.isDead; }, 10));
+		string drop = "floating_" + Level.GetComponent<PowerUpController>().gainedPowerUp + "_1(Clone)";
+		GameObject floating = GameObject.Find(drop) ?? GameObject.Find("floating/" + drop);
+		Assert.Equal(new Vector3(at.x, 120, at.z), floating.transform.position);
+		Assert.IsType<EnemyPowerUp.Die>(carrier.CurrentState);
+	}
+
+	[Fact]
+	public void KillsPayTheirGoldTimesTheComboBandAndABreakKeepsTheBestCombo()
+	{
+		Stage(1, 1, 2);
+		int kills = 0, best = 0, score = 0;
+		Assert.True(Engine.RunUntil(() =>
+		{
+			// The player aims until six kills in a row, then stands until a zombie reaches it.
+			if (best < 6) SteerTo(null);
+			else Input.SetAcceleration(Vector3.zero);
+			if (Score.killAmt == kills + 1)
+			{
+				int band = Array.FindLastIndex(Score.killComboAmt, k => k <= Score.killAmt);
+				Assert.Equal(score + (int)(10 * Score.killComboMultiplier[band]), Score.playerScore);
+				Assert.Equal((10 * Score.killComboMultiplier[band]).ToString(), GameObject.Find("floatingScore(Clone)").GetComponent<tk2dTextMesh>().text);
+				if (band > 0) Assert.NotNull(GameObject.Find("floatingMultiplier" + band + "(Clone)"));
+				best = Math.Max(best, Score.killAmt);
+			}
+			bool broken = Score.killAmt == 0 && kills > 0;
+			kills = Score.killAmt;
+			score = Score.playerScore;
+			return broken && best >= 6;
+		}, 50));
+		Assert.Equal(best, Score.maxCombo);
+		Engine.Step();
+		Assert.Equal(Score.playerScore.ToString(), Shown(GameObject.Find("Currency")));
+	}
+
+	// The prefab an enemy on the field was copied from.
+	Enemy Prefab(GameObject enemy)
+	{
+		string name = enemy.name.Replace("(Clone)", "");
+		GameObject walker = spawner.walkers.FirstOrDefault(w => w.name == name);
+		return (walker ?? (GameObject)Resources.Load("enemies/" + name)).GetComponent<Enemy>();
+	}
+
+	[Fact]
+	public void EndlessWavesToughenTheZombiesAndTheRunEndsOnlyWhenThePlayerDies()
+	{
+		Stage(1, 3, 1, d => { d.isEndless = true; d.weapon = 0; });
+		var seen = new HashSet<GameObject>();
+		var waves = new List<int>();
+		bool dead = false;
+		float run = 0;
+		Assert.True(Engine.RunUntil(() =>
+		{
+			if (Application.loadedLevelName == "RBRScore") return true;
+			int wave = Level.GetComponent<LevelController>().wave;
+			Assert.InRange((int)Player.runDistance / 50 + 1, wave, wave + 1);
+			// What the timers send (not carriers, nor pop-up zombies coming up behind).
+			foreach (GameObject e in GameObject.FindGameObjectsWithTag("Enemy Object").Where(e => e.name != "enemy_powerUp(Clone)" && e.transform.position.z < 0).Where(seen.Add))
+			{
+				float bonus = e.GetComponent<Enemy>().maxHealth - Prefab(e).maxHealth;
+				Assert.Equal(0, bonus % 10);
+				Assert.InRange(bonus / 10 + 1, wave - 1, wave);
+				waves.Add((int)bonus / 10 + 1);
+			}
+			dead = Player.dead;
+			run = Player.runDistance;
+			return false;
+		}, 150));
+		// Past the 250 m that ends this stage out of endless.
+		Assert.True(dead);
+		Assert.True(run > 250);
+		Assert.Contains(1, waves);
+		Assert.Contains(3, waves);
+		Assert.False(data.levelSurvive);
+	}
+
+	[Fact]
+	public void TheDreamEndsInASwarmOfHarmlessToughZombies()
+	{
+		Stage(1, 1, 1);
+		Assert.True(Engine.RunUntil(() => Player.isDream, 40));
+		float dreamt = Time.time, before = Player.playerHealth, health = before;
+		var swarm = Watch(16, () => Application.loadedLevelName == "RBRScore" || (health = Math.Min(health, Player.playerHealth)) < 0)
+			.Where(e => e.time > dreamt).ToList();
+		Assert.Equal("RBRScore", Application.loadedLevelName);
+		Assert.True(swarm.Count(e => e.time < dreamt + 3) >= 6);
+		Assert.All(swarm, e => Assert.Matches("^(walker[1-4]|enemy_21[12]|enemy_31[12])\\(Clone\\)$", e.name));
+		Assert.All(swarm, e => Assert.Equal((500f, 0f, 7f), (e.enemy.maxHealth, e.enemy.power, e.enemy.speed)));
+		Assert.Equal(before, health);
+		Assert.True(data.levelSurvive);
+	}
+
+	[Fact]
+	public void TheBossComesInFiresItsMinigunEnragesAndItsDeathWinsTheStage()
+	{
+		Stage(3, 3, 5, d => d.weapon = 8);
+		BossBADASSbase station = Build(() => Add<BossBADASSbase>(Obj("Boss Base")));
+		station.transform.position = new Vector3(0, 120, -120);
+		EnemyBoss boss = Await("enemyBoss", 1, "Boss Object").GetComponent<EnemyBoss>();
+		EnemyMinigun gun = boss.objGun.GetComponent<EnemyMinigun>();
+		Assert.True(Engine.RunUntil(() => boss.CurrentState is EnemyBoss.Run, 5));
+		Assert.True(gun.gunIsActive);
+		Assert.True(Engine.RunUntil(() => GameObject.Find("minigunBullet(Clone)") != null, 1));
+		Assert.True(Engine.RunUntil(() => { SteerTo(boss.gameObject); return boss.enraged; }, 30));
+		Assert.True(boss.health <= boss.enrageHealth);
+		Assert.Equal((10, 2f), (gun.maxAmmo, gun.reloadTime));
+		Assert.True(Engine.RunUntil(() => { SteerTo(boss.gameObject); return boss.health == 0; }, 30));
+		Assert.IsType<PlayerController.Win>(Player.CurrentState);
+		Assert.Equal(2, station.baseState);
+		float z = station.transform.position.z;
+		Engine.Step();
+		Assert.True(station.transform.position.z < z);
+		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "RBRScore", 10));
+		Assert.True(data.levelSurvive);
 	}
 }
