@@ -276,7 +276,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in k.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
 					bool own = k.Assembly == stubs;
-					if (f.IsNotSerialized || !Serializable(f.FieldType)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !Serializable(f.FieldType)) continue;
 					if (!own && (!f.IsPublic || f.IsInitOnly)) continue;
 					list.Add(f);
 				}
