@@ -423,12 +423,12 @@ public class GameplayTests : HostTest
 		float end = Time.time;
 		Assert.Equal(100, player.runDistance);
 		Assert.True(player.isDream);
-		// The swarm's kinds are the enemies' part (issue 8): here only that the spawner sends it.
 		Assert.True(Find("Level Controller").GetComponent<EnemySpawner>().isDream);
 		Assert.True(Engine.RunUntil(() => Find("Dream Black") != null, 8));
 		Assert.Equal(end + 7, Time.time, 1);
 		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "RBRScore", 9));
 		Assert.Equal(end + 15, Time.time, 1);
 		Assert.True(data.levelSurvive);
+		Assert.Empty(Engine.Errors);
 	}
 }
