@@ -133,6 +133,7 @@ public static class Scenes
 			p.effectItemGain = Effect(Engine.Prefab("effectItemGain"), 0.5f);
 			p.textDoubleDamage = Label("Double Damage", hud);
 			p.textDoubleDamage.AddComponent<AnimateScale>();
+			p.textDoubleDamage.active = false;
 		});
 		Add<EnemySpawner>(level, e =>
 		{
@@ -220,6 +221,15 @@ public static class Scenes
 		Sprite("Multiplier Notice", hud).AddComponent<MultiplierNotice>();
 		Obj("Fire", "Untagged", hud).AddComponent<ButtonGamePlayFire>();
 		Obj("Reload", "Untagged", hud).AddComponent<ButtonGamePlayReload>();
+		Obj("Gain Power-up", "Untagged", hud).AddComponent<ButtonGainPowerUp>();
+		Add<AtomicBomb>(Obj("Atomic Bomb", "Untagged", hud), a => a.explosion = Blast(Engine.Prefab("atomicExplosion"), 500, 120, 240));
+		GameObject wave = Engine.Prefab("freezeWave");
+		wave.tag = "Player Bullet";
+		Box(wave, 100, 10);
+		Add<Bullet>(wave, b => { b.speed = 100; b.duration = 2; b.penetrate = true; b.slowEffect = 1; b.slowDuration = 5; });
+		Add<FreezeWave>(Obj("Freeze Wave", "Untagged", hud), f => f.freezeWave = wave);
+		// The field's edges, where a log sweeping across smashes.
+		for (int side = -1; side <= 1; side += 2) Box(Obj("Log Stop", "Log Smash"), 20, 240).transform.position = new Vector3(80 * side, 0, 0);
 
 		GameObject cloud = FieldItem<CloudController>(Engine.Prefab("cloud"), 0);
 		Obj("Obstacle Spawner").AddComponent<ObstacleSpawner>();
@@ -315,18 +325,73 @@ public static class Scenes
 	{
 		prefab.AddComponent<tk2dSprite>();
 		if (size > 0) Box(prefab, size, size);
+		if (size > 0) Add<FieldItemRotator>(Obj("Model", "Untagged", prefab), r => r.root = prefab);
 		Add<T>(prefab, f => { f.baseHorSpeed = 10; f.twoWays = true; f.soundEffect = ""; });
 		return prefab;
 	}
 
 	// An obstacle: stops bullets, hurts and slows the player who runs into it.
-	public static GameObject Obstacle(GameObject prefab, float size)
+	public static GameObject Obstacle(GameObject prefab, float size) { return Obstacle(prefab, size, size); }
+
+	public static GameObject Obstacle(GameObject prefab, float width, float depth)
 	{
 		prefab.tag = "Obstacle";
 		prefab.AddComponent<tk2dSprite>();
-		Box(prefab, size, size);
+		Box(prefab, width, depth);
 		Add<FieldObstacle>(prefab, o => { o.destroyBullet = true; o.damageValue = 10; o.speedPenaltyRank = 3; o.destroyOnContact = true; o.deathTime = 0.1f; o.soundEffect = ""; });
 		return prefab;
+	}
+
+	// A blast: hurts and knocks back every enemy in its area, then clears.
+	public static GameObject Blast(GameObject prefab, float damage, float width, float depth)
+	{
+		prefab.tag = "Explosion";
+		Box(prefab, width, depth);
+		Add<FieldFallingObject>(prefab, b => { b.damageValue = damage; b.speedPenaltyRank = 2; b.ignorePlayer = true; b.itemDuration = 0.5f; b.deathTime = 0.1f; b.soundEffect = ""; });
+		return prefab;
+	}
+
+	// Pick-ups (types 1-3 per upgrade level, 4 healing, 5 double damage), what using one puts on the field, and the traps.
+	static void RegisterPowerUps()
+	{
+		for (int t = 1; t <= 5; t++)
+			for (int l = 1; l <= (t < 4 ? 3 : 1); l++)
+			{
+				GameObject pickUp = Engine.Resource("floating/floating_" + t + "_" + l);
+				pickUp.AddComponent<tk2dSprite>();
+				Box(pickUp, 10, 10);
+				Add<FloatingPowerUp>(pickUp, f => { f.type = t; f.moveX = 10; f.moveZ = 20; f.duration = 1; f.soundEffect = ""; });
+			}
+		for (int l = 1; l <= 3; l++)
+		{
+			Add<PlayerEffectAnimation>(Engine.Resource("powerups/speed_" + l), e => { e.effectNum = 1; e.duration = 1 + l * 0.5f; e.sound = ""; });
+			GameObject lure = Engine.Resource("powerups/distraction_" + l);
+			lure.tag = "Distraction";
+			Box(lure, 30 + 10 * l, 30 + 10 * l);
+			Add<FieldItemController>(lure, f => { f.itemDuration = 2 + l; f.soundEffect = ""; });
+			Blast(Engine.Resource("powerups/bomb_" + l), 40 * l, 40 + 20 * l, 100);
+		}
+		Add<PlayerEffectAnimation>(Engine.Resource("powerups/healing"), e => { e.effectNum = 4; e.duration = 1; e.sound = ""; });
+
+		// Each trap is a shadow scrolling down the warned lane that drops its object at fallPos: trap_1 a rock from above,
+		// which rolls down the lane until it lands on the shadow (tagged Ground) or hits someone; trap_2 a log that
+		// sweeps across the field's row.
+		GameObject rock = Engine.Prefab("rock");
+		rock.tag = "Obstacle";
+		Box(rock, 10, 10);
+		Add<FieldFallingObject>(rock, r => { r.fallSpeed = 3; r.damageValue = 50; r.speedPenaltyRank = 2; r.specialEffect = 1; r.destroyBullet = true; r.itemDuration = 3; r.soundEffect = ""; });
+		GameObject log = Engine.Prefab("log");
+		Box(log, 20, 20);
+		Add<TrapLogSmash>(log, t => t.objDeath = Effect(Engine.Prefab("logSmash"), 0.3f));
+		GameObject[] drops = { rock, log };
+		for (int n = 1; n <= 2; n++)
+		{
+			GameObject trap = Engine.Resource("traps/trap_" + n);
+			trap.tag = "Ground";
+			trap.AddComponent<tk2dSprite>();
+			Box(trap, 10, 10);
+			Add<FieldFallingObjectSpawner>(trap, s => { s.objFalling = drops[n - 1]; s.fallPos = n == 1 ? 20 : 35; s.fallHeight = n == 1 ? 30 : 0; s.ignorePlayer = true; s.soundEffect = ""; });
+		}
 	}
 
 	static void RegisterPrefabs()
@@ -354,9 +419,11 @@ public static class Scenes
 		GameObject warning = Engine.Resource("obstacles/obstWarning");
 		Add<ObstacleWarning>(warning, w => { w.spawnDelay = 1; w.obstNums = new int[2]; w.obstSizes = new int[2]; w.obstPos = new int[2]; });
 		Effect(Engine.Resource("obstacles/obstExclamation"), 1);
+		// A size-s obstacle covers 2s-1 cells of 12.5 around its cell: the exclamation marks' lanes.
 		for (int size = 1; size <= 4; size++)
-			for (int n = 1; n <= 8; n++)
-				Obstacle(Engine.Resource("obstacles/obst_" + size + "_" + n), 12.5f * size);
+			for (int n = 1; n <= 9; n++)
+				Obstacle(Engine.Resource("obstacles/obst_" + size + "_" + n), 12.5f * (2 * size - 1), 12.5f);
+		RegisterPowerUps();
 
 		Engine.RegisterResource("material_bg_1", new Material("material_bg_1"));
 		Engine.RegisterResource("material_bg_2", new Material("material_bg_2"));
