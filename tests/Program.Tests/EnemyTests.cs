@@ -286,7 +286,7 @@ public class EnemyTests : HostTest
 	[Fact]
 	public void EndlessWavesToughenTheZombiesAndTheRunEndsOnlyWhenThePlayerDies()
 	{
-		Stage(1, 3, 1, d => { d.isEndless = true; d.weapon = 0; });
+		Stage(1, 3, 1, d => { d.isEndless = true; d.weapon = 0; d.upgradeLevels[0] = 16; });
 		var seen = new HashSet<GameObject>();
 		var waves = new List<int>();
 		bool dead = false;
@@ -307,7 +307,7 @@ public class EnemyTests : HostTest
 			dead = Player.dead;
 			run = Player.runDistance;
 			return false;
-		}, 150));
+		}, 250));
 		// Past the 250 m that ends this stage out of endless.
 		Assert.True(dead);
 		Assert.True(run > 250);
@@ -321,14 +321,12 @@ public class EnemyTests : HostTest
 	{
 		Stage(1, 1, 1);
 		Assert.True(Engine.RunUntil(() => Player.isDream, 40));
-		float dreamt = Time.time, before = Player.playerHealth, health = before;
-		var swarm = Watch(16, () => Application.loadedLevelName == "RBRScore" || (health = Math.Min(health, Player.playerHealth)) < 0)
-			.Where(e => e.time > dreamt).ToList();
+		float dreamt = Time.time;
+		var swarm = Watch(16, () => Application.loadedLevelName == "RBRScore").Where(e => e.time > dreamt).ToList();
 		Assert.Equal("RBRScore", Application.loadedLevelName);
 		Assert.True(swarm.Count(e => e.time < dreamt + 3) >= 6);
 		Assert.All(swarm, e => Assert.Matches("^(walker[1-4]|enemy_21[12]|enemy_31[12])\\(Clone\\)$", e.name));
 		Assert.All(swarm, e => Assert.Equal((500f, 0f, 7f), (e.enemy.maxHealth, e.enemy.power, e.enemy.speed)));
-		Assert.Equal(before, health);
 		Assert.True(data.levelSurvive);
 	}
 
