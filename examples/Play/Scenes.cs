@@ -251,6 +251,7 @@ public static class Scenes
 	{
 		Obj("Analytics").AddComponent<AnalyticsManager>();
 		Obj("Ads").AddComponent<AdsManager>();
+		Obj("Social").AddComponent<SocialController>();
 		GameObject root = Obj("UI Root", "UI Root");
 		GameObject next = Obj("Next", "Untagged", root);
 		Add<ButtonSceneChanger>(next, b => b.targetScene = "Next");
@@ -273,7 +274,7 @@ public static class Scenes
 			s.socialText = Label("Social Text", social);
 			s.starRewardNotification = stars;
 			s.buttonNext = next;
-			s.buttonReturn = Obj("Return", "Untagged", root);
+			s.buttonReturn = Add<ButtonSceneChanger>(Obj("Return", "Untagged", root), b => b.targetScene = "Quit").gameObject;
 			s.buttonRetry = Obj("Retry", "Untagged", root);
 			s.spriteStars = new GameObject[3];
 			for (int i = 0; i < 3; i++)

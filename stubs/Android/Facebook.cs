@@ -1,4 +1,4 @@
-// Stand-in for the Facebook Android plugin: log-in and posting succeed at once and raise the events the callers wait for.
+// Stand-in for the Facebook Android plugin: log-in succeeds at the next frame (its dialog), posting at once (only the tests may make it fail).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,8 +19,7 @@ public static class FacebookAndroid
 	public static void loginWithReadPermissions(string[] permissions)
 	{
 		Permissions.AddRange(permissions);
-		sessionOpen = true;
-		FacebookManager.Raise();
+		Engine.Later(() => { sessionOpen = true; FacebookManager.Raise(); });
 	}
 
 	public static void reauthorizeWithPublishPermissions(string[] permissions, FacebookSessionDefaultAudience defaultAudience)
@@ -33,11 +32,14 @@ public class Facebook
 {
 	public static Facebook instance { get; private set; } = new Facebook();
 	public readonly List<string> Posts = new List<string>();
+	// Set only by the tests: the post dialog fails.
+	internal static bool failing;
 
-	static Facebook() { Engine.Resetting += () => instance = new Facebook(); }
+	static Facebook() { Engine.Resetting += () => { instance = new Facebook(); failing = false; }; }
 
 	public void postMessageWithLinkAndLinkToImage(string message, string link, string linkName, string linkToImage, string caption, Action<string, object> completionHandler)
 	{
+		if (failing) { FacebookManager.RaiseFailed("offline"); return; }
 		Posts.Add(message);
 		if (completionHandler != null) completionHandler(null, message);
 	}
@@ -52,4 +54,5 @@ public static class FacebookManager
 	public static event Action<string> dialogFailedEvent;
 
 	internal static void Raise() { if (sessionOpenedEvent != null) sessionOpenedEvent(); }
+	internal static void RaiseFailed(string error) { if (dialogFailedEvent != null) dialogFailedEvent(error); }
 }

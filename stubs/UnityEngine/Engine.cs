@@ -34,6 +34,8 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<string, AsyncOperation>> pendingAdditive = new List<KeyValuePair<string, AsyncOperation>>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static double gameTime, fixedTime;
+		// What outside services (a plugin's dialog) answer at the next frame.
+		static readonly List<Action> later = new List<Action>();
 
 		static string[] DefaultBuildOrder()
 		{
@@ -51,7 +53,7 @@ namespace UnityEngine
 				foreach (Component c in go.components) c.destroyed = true;
 			}
 			objects.Clear(); behaviours.Clear(); pendingStart.Clear(); routines.Clear(); destroyQueue.Clear();
-			pendingAdditive.Clear(); touching.Clear(); scenes.Clear(); Assets.Clear(); OpenedUrls.Clear(); Errors.Clear();
+			pendingAdditive.Clear(); touching.Clear(); scenes.Clear(); Assets.Clear(); OpenedUrls.Clear(); Errors.Clear(); later.Clear();
 			deferred = null; pendingLoad = null; gameTime = fixedTime = 0;
 			Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0; Time.timeScale = 1; Time.realtimeSinceStartup = 0;
 			Application.loadedLevelName = ""; BuildOrder = DefaultBuildOrder(); IsEditor = false; QuitRequested = false;
@@ -105,6 +107,7 @@ namespace UnityEngine
 			double dt = FrameTime * Time.timeScale;
 			gameTime += dt;
 			SetTime(gameTime, dt);
+			RunLater();
 			RunStarts();
 			while (fixedTime + FixedStep <= gameTime + 1e-7)
 			{
@@ -508,6 +511,19 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (mb.started && !mb.destroyed && mb.gameObject.Live) Send(mb, name, NoArgs);
+		}
+
+		internal static void Later(Action answer) { later.Add(answer); }
+
+		static void RunLater()
+		{
+			Action[] due = later.ToArray();
+			later.Clear();
+			foreach (Action answer in due)
+			{
+				try { answer(); }
+				catch (Exception e) { Errors.Add(e); Debug.LogError(e.GetType().Name + " in a plugin's answer: " + e.Message); }
+			}
 		}
 
 		static void RunStarts()
