@@ -71,8 +71,11 @@ public class ScoreTests : HostTest
 	[Fact]
 	public void SurvivedRunAddsItsBonusesToTheSavedGoldAndReportsTheRun()
 	{
+		// The save of a player who has cleared 1-1-2: a power-up slot and the speed boost, gold and kills.
+		foreach (string key in new[] { "progression", "upgradeLevels2", "upgradeLevels4" }) PlayerPrefs.SetInt(key, key == "progression" ? 2 : 1);
 		PlayerPrefs.SetInt("gold", 1000);
 		PlayerPrefs.SetInt("zombiesKilled", 5);
+		PlayerPrefs.SetInt("powerUpCollected", 2);
 		GameData data = Program.Play(1, 1, 3, 300);
 		ScoreCalculator run = Program.LastRun;
 		var events = FlurryAndroid.Events.Where(e => !e.timed).ToList();
@@ -88,7 +91,7 @@ public class ScoreTests : HostTest
 		Assert.Equal(data.playerScore + data.healthBonus + data.comboBonus + data.powerUpBonus + data.distanceBonus, data.playerGainedScore);
 		Assert.Equal(1000 + data.playerGainedScore, data.gold);
 		Assert.Equal(data.gold, data.playerTotalScore);
-		Assert.Equal(5 + run.totalKillAmt, data.zombiesKilled);
+		Assert.Equal(new[] { 5 + run.totalKillAmt, 2 + run.powerUpAmt }, new[] { data.zombiesKilled, data.powerUpCollected });
 		Assert.Equal("RBRScore", Application.loadedLevelName);
 		Assert.Empty(Engine.Errors);
 	}
