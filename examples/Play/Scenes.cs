@@ -382,8 +382,11 @@ public static class Scenes
 	public static GameObject FieldItem<T>(GameObject prefab, float size) where T : FieldItemController
 	{
 		prefab.AddComponent<tk2dSprite>();
-		if (size > 0) Box(prefab, size, size);
-		if (size > 0) Add<FieldItemRotator>(Obj("Model", "Untagged", prefab), r => r.root = prefab);
+		if (size > 0)
+		{
+			Box(prefab, size, size);
+			Add<FieldItemRotator>(Obj("Model", "Untagged", prefab), r => r.root = prefab);
+		}
 		Add<T>(prefab, f => { f.baseHorSpeed = 10; f.twoWays = true; f.soundEffect = ""; });
 		return prefab;
 	}
