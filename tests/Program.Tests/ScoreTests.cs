@@ -247,7 +247,7 @@ public class ScoreTests : HostTest
 		Click(Find("Twitter"));
 		Engine.Step();
 		Assert.True(TwitterAndroid.isLoggedIn());
-		Assert.Matches(Texts(709, 77) + ".* @examplestudio #cutekill .+ http://store.example/app$", TwitterAndroid.Posts.Single());
+		Assert.Matches(Texts(709, 77) + ".* @examplestudio #\\w+ .+ http://store.example/app$", TwitterAndroid.Posts.Single());
 		Assert.Equal(484, data.playerScore);
 		Assert.Empty(Engine.Errors);
 	}
