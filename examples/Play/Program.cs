@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-// The start: plays one stage (chapter level stage, default 1 1 3) from the loading screen to the score count,
+// The start: plays one stage (chapter level stage, default 1 1 1) from the loading screen to the score count,
 // steering by tilt and closing the tutorial as a player would, and prints what the game computed. The engine's log
 // goes to standard error.
 public static class Program
@@ -10,7 +10,7 @@ public static class Program
 	{
 		int chapter = args.Length > 0 ? int.Parse(args[0]) : 1;
 		int level = args.Length > 1 ? int.Parse(args[1]) : 1;
-		int stage = args.Length > 2 ? int.Parse(args[2]) : 3;
+		int stage = args.Length > 2 ? int.Parse(args[2]) : 1;
 
 		GameData data = Play(chapter, level, stage, 600);
 		if (data == null)

@@ -159,6 +159,7 @@ public static class Scenes
 		Obj("Retry", "Untagged", pauseScreen).AddComponent<ButtonGamePlayRetry>();
 		Obj("Return", "Untagged", pauseScreen).AddComponent<ButtonGamePlayReturn>();
 		Add<ButtonSceneChanger>(Obj("Quit", "Untagged", pauseScreen), b => b.targetScene = "Quit");
+		Obj("Ads").AddComponent<AdsManager>();
 		Add<UIController>(level, u =>
 		{
 			u.allUI = hud;
@@ -243,10 +244,19 @@ public static class Scenes
 		{
 			f.powerUpFood = new GameObject[6];
 			f.powerUpDrink = new GameObject[6];
+			// Foods and drinks 1-3 double the damage, 4-5 double the score; each goes once taken.
 			for (int i = 1; i < 6; i++)
 			{
-				f.powerUpFood[i] = FieldItem<FieldItemController>(Engine.Prefab("food" + i), 8);
-				f.powerUpDrink[i] = FieldItem<FieldItemController>(Engine.Prefab("drink" + i), 8);
+				float boost = i < 4 ? 2 : 0, multiplier = i < 4 ? 0 : 2;
+				f.powerUpFood[i] = FieldItem<FieldPowerUp>(Engine.Prefab("food" + i), 8);
+				f.powerUpDrink[i] = FieldItem<FieldPowerUp>(Engine.Prefab("drink" + i), 8);
+				foreach (GameObject item in new[] { f.powerUpFood[i], f.powerUpDrink[i] })
+				{
+					FieldPowerUp p = item.GetComponent<FieldPowerUp>();
+					p.damageBoost = boost;
+					p.scoreMultiplier = multiplier;
+					p.destroyOnContact = true;
+				}
 			}
 			f.objObstacle = new GameObject[11];
 			for (int i = 1; i < 11; i++) f.objObstacle[i] = Obstacle(Engine.Prefab("fieldObstacle" + i), 10);
@@ -365,6 +375,8 @@ public static class Scenes
 		}
 
 		GameObject boss = Engine.Resource("enemies/enemyBoss");
+		// The base it comes from, which retreats once the boss is dead.
+		Obj("Boss Base", "Untagged", boss).AddComponent<BossBADASSbase>();
 		GameObject gun = Obj("Minigun", "Untagged", boss);
 		Add<EnemyMinigun>(gun, m =>
 		{

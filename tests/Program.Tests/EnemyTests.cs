@@ -334,9 +334,8 @@ public class EnemyTests : HostTest
 	public void TheBossComesInFiresItsMinigunEnragesAndItsDeathWinsTheStage()
 	{
 		Stage(3, 3, 5, d => d.weapon = 8);
-		BossBADASSbase station = Build(() => Add<BossBADASSbase>(Obj("Boss Base")));
-		station.transform.position = new Vector3(0, 120, -120);
 		EnemyBoss boss = Await("enemyBoss", 1, "Boss Object").GetComponent<EnemyBoss>();
+		BossBADASSbase station = GameObject.Find("Boss Base").GetComponent<BossBADASSbase>();
 		EnemyMinigun gun = boss.objGun.GetComponent<EnemyMinigun>();
 		Assert.True(Engine.RunUntil(() => boss.CurrentState is EnemyBoss.Run, 5));
 		Assert.True(gun.gunIsActive);

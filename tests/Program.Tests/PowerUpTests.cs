@@ -166,6 +166,40 @@ public class PowerUpTests : FieldRunTest
 		Assert.True(Engine.RunUntil(() => NewestBullet().damage == damage, 3));
 	}
 
+	// The spawner's foods, each let onto the field where it spawns them (its own held back): one of each kind run into,
+	// and one passing beside the player.
+	[Fact]
+	public void AFoodRunIntoGivesItsBoostAndGoesOnePassingBesideChangesNothing()
+	{
+		Play(1, 1, 3, 0, 3, 1, 0, 0, 0, 0, 0, 0, 0);
+		FieldItemSpawner spawner = Find<FieldItemSpawner>("Field Item Spawner");
+		spawner.spawnFood = false;
+		MultiplierNotice notice = GameObject.Find("HUD").transform.Cast<Transform>().Select(t => t.GetComponent<MultiplierNotice>()).Single(m => m != null);
+		Func<int, float, GameObject> food = (n, x) => (GameObject)UnityEngine.Object.Instantiate(spawner.powerUpFood[n], new Vector3(x, -99, 100), new Quaternion(0, 0, 0, 0));
+		Func<GameObject, float> runInto = go => Until(go, () => { SteerTo(go.transform.position.x); return go.transform.position.z; });
+		Assert.True(Engine.RunUntil(() => Tagged("Player Bullet").Length > 0, 2));
+		float damage = NewestBullet().damage;
+
+		Assert.InRange(runInto(food(1, player.transform.position.x)), 30, 50);
+		float taken = Time.time;
+		Assert.True(powerUps.textDoubleDamage.active);
+		Assert.True(Engine.RunUntil(() => NewestBullet().damage == 2 * damage, 3));
+		Assert.True(Engine.RunUntil(() => powerUps.damageMultiplier == 1, 11));
+		Assert.InRange(Time.time - taken, 10, 10.2f);
+		Assert.Equal(0, notice.animationState);
+
+		Input.SetAcceleration(Vector3.zero);
+		float x = player.transform.position.x;
+		GameObject beside = food(1, x > 0 ? x - 40 : x + 40);
+		Assert.InRange(Until(beside, () => beside.transform.position.z, 5), -140, -138.5f);
+		Assert.Equal((1f, 1f, 0), (powerUps.damageMultiplier, powerUps.scoreMultiplier, notice.animationState));
+		Assert.False(powerUps.textDoubleDamage.active);
+
+		Assert.InRange(runInto(food(4, player.transform.position.x)), 30, 50);
+		Assert.Equal((2f, 1f), (powerUps.scoreMultiplier, powerUps.damageMultiplier));
+		Assert.Equal(1, notice.animationState);
+	}
+
 	[Fact]
 	public void SpeedBoostRunsFasterForAWhileWithItsEffectOnThePlayer()
 	{
