@@ -248,15 +248,9 @@ public static class Scenes
 			for (int i = 1; i < 6; i++)
 			{
 				float boost = i < 4 ? 2 : 0, multiplier = i < 4 ? 0 : 2;
-				f.powerUpFood[i] = FieldItem<FieldPowerUp>(Engine.Prefab("food" + i), 8);
-				f.powerUpDrink[i] = FieldItem<FieldPowerUp>(Engine.Prefab("drink" + i), 8);
-				foreach (GameObject item in new[] { f.powerUpFood[i], f.powerUpDrink[i] })
-				{
-					FieldPowerUp p = item.GetComponent<FieldPowerUp>();
-					p.damageBoost = boost;
-					p.scoreMultiplier = multiplier;
-					p.destroyOnContact = true;
-				}
+				Action<FieldPowerUp> kind = p => { p.damageBoost = boost; p.scoreMultiplier = multiplier; p.destroyOnContact = true; };
+				f.powerUpFood[i] = FieldItem(Engine.Prefab("food" + i), 8, kind);
+				f.powerUpDrink[i] = FieldItem(Engine.Prefab("drink" + i), 8, kind);
 			}
 			f.objObstacle = new GameObject[11];
 			for (int i = 1; i < 11; i++) f.objObstacle[i] = Obstacle(Engine.Prefab("fieldObstacle" + i), 10);
@@ -390,8 +384,8 @@ public static class Scenes
 		boss.GetComponent<BoxCollider>().size = new Vector3(40, 200, 30);
 	}
 
-	// An item that scrolls past with the field.
-	public static GameObject FieldItem<T>(GameObject prefab, float size) where T : FieldItemController
+	// An item that scrolls past with the field (with what `set` gives).
+	public static GameObject FieldItem<T>(GameObject prefab, float size, Action<T> set = null) where T : FieldItemController
 	{
 		prefab.AddComponent<tk2dSprite>();
 		if (size > 0)
@@ -399,7 +393,7 @@ public static class Scenes
 			Box(prefab, size, size);
 			Add<FieldItemRotator>(Obj("Model", "Untagged", prefab), r => r.root = prefab);
 		}
-		Add<T>(prefab, f => { f.baseHorSpeed = 10; f.twoWays = true; f.soundEffect = ""; });
+		Add<T>(prefab, f => { f.baseHorSpeed = 10; f.twoWays = true; f.soundEffect = ""; if (set != null) set(f); });
 		return prefab;
 	}
 
