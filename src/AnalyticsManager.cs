@@ -188,12 +188,12 @@ public class AnalyticsManager : MonoBehaviour {
 		Dictionary<string, string> goldDict = new Dictionary<string,string>();
 		int score = GameObject.FindGameObjectWithTag("Game Data").GetComponent<GameData>().playerGainedScore;
 		string range = "";
-		if (score <= 10000) {
+		if (score < 10000) {
 			for (int i = 0; i < 20; i++) {
 				if (score >= i * 500 && score < (i+1) *500)
 					range = (i * 500).ToString() + " to " + ((i+1) * 500).ToString();
 			}
-		} else if (score <= 50000) {
+		} else if (score < 50000) {
 			for (int i = 10; i < 50; i++) {
 				if (score >= i * 1000 && score < (i+1) *1000)
 					range = (i * 1000).ToString() + " to " + ((i+1) * 1000).ToString();
@@ -212,7 +212,7 @@ public class AnalyticsManager : MonoBehaviour {
 		Dictionary<string,string> distanceDict = new Dictionary<string,string>();
 		float distance = GameObject.FindGameObjectWithTag("Game Data").GetComponent<GameData>().distance;
 		string range = "";
-		if (distance <= 500) {
+		if (distance < 500) {
 			for (int i = 0; i < 20; i++) {
 				if (distance >= i * 25 && distance < (i+1) *25)
 					range = (i * 25).ToString() + " to " + ((i+1) * 25).ToString() + "m";

@@ -5,6 +5,6 @@ public class AtomicBomb : MonoBehaviour {
 	public float position;
 	
 	private void OnClick() {
-	    Instantiate(explosion, new Vector3(0, -position, position), new Quaternion(0,0,0,0));
+	    Instantiate(explosion, new Vector3(0, -position, position), Quaternion.identity);
 	}
 }

@@ -18,7 +18,7 @@ public class BossAlligatorBite : FieldObstacle {
 		
 		if (transform.position.z <= 20 && !biten) {
 			biten = true;
-			Instantiate(objBite, new Vector3(transform.position.x, transform.position.y + 5, transform.position.z), new Quaternion(0, 0, 0, 0));
+			Instantiate(objBite, new Vector3(transform.position.x, transform.position.y + 5, transform.position.z), Quaternion.identity);
 			Destroy(gameObject);
 		}
 	}

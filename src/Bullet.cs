@@ -110,7 +110,7 @@ public class Bullet : MonoBehaviour
 		
 		if (explosion != null)
 		{
-			Instantiate (explosion, new Vector3(transform.position.x, transform.position.y + 10, transform.position.z), new Quaternion(0, 0, 0, 0));
+			Instantiate (explosion, new Vector3(transform.position.x, transform.position.y + 10, transform.position.z), Quaternion.identity);
 		}
 	}
 }

@@ -31,7 +31,7 @@ public class BulletEnemy : Bullet
 
 			if (explosion != null)
 			{
-				Instantiate (explosion, transform.position, new Quaternion(0, 0, 0, 0));
+				Instantiate (explosion, transform.position, Quaternion.identity);
 			}
 			
 			if (specialEffects > 0)
@@ -53,7 +53,7 @@ public class BulletEnemy : Bullet
 
 				if (explosion != null)
 				{
-					Instantiate (explosion, transform.position, new Quaternion(0, 0, 0, 0));
+					Instantiate (explosion, transform.position, Quaternion.identity);
 				}
 			}
 

@@ -8,7 +8,8 @@ public class ButtonMelee : MonoBehaviour {
 		gameData = GameObject.FindGameObjectWithTag("Game Data");
 	}
 	
-	void OnPress() {
+	void OnPress(bool isPressed) {
+		if (!isPressed) return;
 		Messenger.Broadcast("PerformMelee");
 		if (gameData.GetComponent<GameData>().controlType == 1) {
 			Messenger.Broadcast<bool>("SwitchAllowMovement", false);

@@ -33,7 +33,8 @@ public class ButtonPowerUp : MonoBehaviour {
 		animationState = 1;
 	}
 	
-	void OnPress() {
+	void OnPress(bool isPressed) {
+		if (!isPressed) return;
 		if (objPlayer.GetComponent<PlayerController>().gameData.GetComponent<GameData>().controlType == 1) {
 			Messenger.Broadcast<bool>("SwitchAllowMovement", false);
 			StartCoroutine(HardAllow(0.5f));

@@ -82,7 +82,7 @@ public class CutsceneController : MonoBehaviour
             }
         }
 
-        if (Input.GetButton("Fire1") && !isNarrating)
+        if (Input.GetButtonDown("Fire1") && !isNarrating)
         {
             if (cutsceneComplete)
             {

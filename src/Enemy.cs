@@ -271,7 +271,7 @@ public class Enemy : MonoBehaviour, ITFSMClient {
 	}
 	
 	public virtual void EnemyCollision(Collider col) {
-		// Steps one unit along x away from the other collider.
+		// Steps one unit along x and one along z away from the other collider.
 		if (col.transform.position.x < this.transform.position.x) {
 			transform.position = new Vector3(transform.position.x + 1, transform.position.y, transform.position.z);
 		} else {
@@ -279,9 +279,9 @@ public class Enemy : MonoBehaviour, ITFSMClient {
 		}
 		
 		if (col.transform.position.z < this.transform.position.z) {
-			transform.position = new Vector3(transform.position.x + 1, transform.position.y, transform.position.z);
+			transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + 1);
 		} else {
-			transform.position = new Vector3(transform.position.x - 1, transform.position.y, transform.position.z);
+			transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - 1);
 		}	
 	}
 	

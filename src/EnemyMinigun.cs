@@ -58,7 +58,7 @@ public class EnemyMinigun : MonoBehaviour {
 	void FixedUpdate(){
 
 		if (gunIsRotating) {
-			transform.eulerAngles = new Vector3 (transform.rotation.x, transform.eulerAngles.y + rotateDirection * rotateSpeed, transform.rotation.z);
+			transform.eulerAngles = new Vector3 (transform.eulerAngles.x, transform.eulerAngles.y + rotateDirection * rotateSpeed, transform.eulerAngles.z);
 
 			rotateCount++;
 

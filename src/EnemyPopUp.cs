@@ -27,7 +27,7 @@ public class EnemyPopUp : MonoBehaviour {
 
 	void OnDestroy () {
 
-		Instantiate (objEnemy, new Vector3 (Random.Range (-2, 2) * 25, -100, 100), new Quaternion (0, 0, 0, 0));
+		Instantiate (objEnemy, new Vector3 (Random.Range (-2, 3) * 25, -100, 100), Quaternion.identity);
 	}
 
 	#endregion

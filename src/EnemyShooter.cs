@@ -148,7 +148,7 @@ public class EnemyShooter : Enemy, ITFSMClient {
 
 		lastShot = Time.time;
 
-		while (true) {
+		while (CurrentState is RunWhileShooting) {
 
 			yield return new WaitForSeconds(0.1f);
 

@@ -848,48 +848,48 @@ Debug.Log("Enemy Spawner 2");
 				if (type < 100) {
 					switch (type) {
 					case 11:
-						thisEnemy = (GameObject)Instantiate(walkers[0], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, 0.0f, 0.0f));
+						thisEnemy = (GameObject)Instantiate(walkers[0], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), Quaternion.identity);
 						AlterStatus(thisEnemy);
 						break;
 					
 					case 12:
-						thisEnemy = (GameObject)Instantiate(walkers[1], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, 0.0f, 0.0f));
+						thisEnemy = (GameObject)Instantiate(walkers[1], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), Quaternion.identity);
 						AlterStatus(thisEnemy);
 						break;
 					
 					case 13:
-						thisEnemy = (GameObject)Instantiate(walkers[2], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, 0.0f, 0.0f));
+						thisEnemy = (GameObject)Instantiate(walkers[2], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), Quaternion.identity);
 						AlterStatus(thisEnemy);
 						break;
 					 
 					case 14:
-						thisEnemy = (GameObject)Instantiate(walkers[3], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, 0.0f, 0.0f));
+						thisEnemy = (GameObject)Instantiate(walkers[3], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), Quaternion.identity);
 						AlterStatus(thisEnemy);
 						break;
 						
 					case 61:
-						thisEnemy = (GameObject)Instantiate(walkers[4], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, 0.0f, 0.0f));
+						thisEnemy = (GameObject)Instantiate(walkers[4], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), Quaternion.identity);
 						AlterStatus(thisEnemy);
 						break;
 					
 					case 62:
-						thisEnemy = (GameObject)Instantiate(walkers[5], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, 0.0f, 0.0f));
+						thisEnemy = (GameObject)Instantiate(walkers[5], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), Quaternion.identity);
 						AlterStatus(thisEnemy);
 						break;
 					
 					case 63:
-						thisEnemy = (GameObject)Instantiate(walkers[6], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, 0.0f, 0.0f));
+						thisEnemy = (GameObject)Instantiate(walkers[6], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), Quaternion.identity);
 						AlterStatus(thisEnemy);
 						break;
 					 
 					case 64:
-						thisEnemy = (GameObject)Instantiate(walkers[7], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, 0.0f, 0.0f));
+						thisEnemy = (GameObject)Instantiate(walkers[7], new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), Quaternion.identity);
 						AlterStatus(thisEnemy);
 						break;
 					}
 				}
 				else {
-					thisEnemy = (GameObject)Instantiate(Resources.Load("enemies/enemy_" + type), new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, -0.0f, 0.0f));
+					thisEnemy = (GameObject)Instantiate(Resources.Load("enemies/enemy_" + type), new Vector3(spawnPosX[Mathf.FloorToInt(randomizer)], spawnPosY, -spawnPosY), Quaternion.identity);
 					AlterStatus(thisEnemy);
 				}
 			}
@@ -908,7 +908,7 @@ Debug.Log("Enemy Spawner 2");
 	}
 
 	void SpawnBoss(int type) {
-		Instantiate(Resources.Load("enemies/enemyBoss"), new Vector3(0, spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, -0.0f, 0.0f));
+		Instantiate(Resources.Load("enemies/enemyBoss"), new Vector3(0, spawnPosY, -spawnPosY), Quaternion.identity);
 		bossIsSpawned = true;
 	}
 
@@ -924,7 +924,7 @@ Debug.Log("Enemy Spawner 2");
 
 	void SpawnPopUp() {
 		lastPopUp = Time.time;
-		Instantiate(objPopUp, new Vector3(0, 200.0f, -20), new Quaternion(0.0f, 0.0f, -0.0f, 0.0f));
+		Instantiate(objPopUp, new Vector3(0, 200.0f, -20), Quaternion.identity);
 	}
 
 	IEnumerator PowerUpSpawner() {
@@ -940,7 +940,7 @@ Debug.Log("Enemy Spawner 2");
 	void SpawnPowerUp() {
 		lastPowerUp = Time.time;
 		int index = Mathf.Min(Mathf.FloorToInt(Random.value * spawnPosX.Length), spawnPosX.Length - 1);
-		Instantiate(Resources.Load("enemy_powerUp"), new Vector3(spawnPosX[index], spawnPosY, -spawnPosY), new Quaternion(0.0f, 0.0f, -0.0f, 0.0f));
+		Instantiate(Resources.Load("enemy_powerUp"), new Vector3(spawnPosX[index], spawnPosY, -spawnPosY), Quaternion.identity);
 	}
 
 	public struct EnemyList {

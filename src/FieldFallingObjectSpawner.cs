@@ -24,7 +24,7 @@ public class FieldFallingObjectSpawner : FieldObstacle {
 			fallen = true;
 			falling = true;
 			// Spawned fallHeight below and fallHeight further along z than this marker.
-			fallingObj = (GameObject) Instantiate(objFalling, new Vector3(transform.position.x, transform.position.y - fallHeight, transform.position.z + fallHeight), new Quaternion(0,0,0,0));			
+			fallingObj = (GameObject) Instantiate(objFalling, new Vector3(transform.position.x, transform.position.y - fallHeight, transform.position.z + fallHeight), Quaternion.identity);			
 		}
 		if(falling) {
 			if(!reverseScale) {

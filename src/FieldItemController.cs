@@ -52,7 +52,7 @@ public class FieldItemController : MonoBehaviour {
 		// DestroyThis remove the item even when destroyOnContact is off.
 		if(itemDuration > 0) {
 			forceDestroy = true;
-			DestroyThis(itemDuration);
+			Destroy(this.gameObject, itemDuration);
 		}
 		// Overwrites any value set in the inspector.
 		maxSpeed = 20f;

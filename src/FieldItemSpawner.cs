@@ -194,7 +194,7 @@ public class FieldItemSpawner : MonoBehaviour {
 				{
 					lastCloud = objPlayer.GetComponent<PlayerController>().runDistance;
 		
-					Instantiate( objCloud, new Vector3(Random.Range(-120f, 120f), 200, 300), new Quaternion(0,0,0,0));
+					Instantiate( objCloud, new Vector3(Random.Range(-120f, 120f), 200, 300), Quaternion.identity);
 				}
 			}
 			
@@ -207,7 +207,7 @@ public class FieldItemSpawner : MonoBehaviour {
 					//instantiate cosmetic item
 					randomizerInt = Random.Range(1, 6);
 		
-					Instantiate( objCosmetic[listCosmetic[chapter, level, randomizerInt].itemCosmetic], new Vector3(listCosmetic[chapter, level, randomizerInt].itemX, -100, 80), new Quaternion(0,0,0,0));
+					Instantiate( objCosmetic[listCosmetic[chapter, level, randomizerInt].itemCosmetic], new Vector3(listCosmetic[chapter, level, randomizerInt].itemX, -100, 80), Quaternion.identity);
 				}
 			}
 		}
@@ -221,7 +221,7 @@ public class FieldItemSpawner : MonoBehaviour {
 		{
 			lastSpawnPosX = randomizerInt;
 			if (powerUpFood[listItem[ch, lvl, stg].itemFood[type]] != null)
-				Instantiate (powerUpFood[listItem[ch, lvl, stg].itemFood[type]], new Vector3(spawnPosX[randomizerInt], -99, 100), new Quaternion(0,0,0,0));
+				Instantiate (powerUpFood[listItem[ch, lvl, stg].itemFood[type]], new Vector3(spawnPosX[randomizerInt], -99, 100), Quaternion.identity);
 		
 		}
 	}
@@ -234,7 +234,7 @@ public class FieldItemSpawner : MonoBehaviour {
 		{
 			lastSpawnPosX = randomizerInt;
 			if (powerUpDrink[listItem[ch, lvl, stg].itemDrink[type]] != null)
-				Instantiate (powerUpDrink[listItem[ch, lvl, stg].itemDrink[type]], new Vector3(spawnPosX[randomizerInt], -99, 100), new Quaternion(0,0,0,0));
+				Instantiate (powerUpDrink[listItem[ch, lvl, stg].itemDrink[type]], new Vector3(spawnPosX[randomizerInt], -99, 100), Quaternion.identity);
 		}
 	}
 	
@@ -259,16 +259,16 @@ public class FieldItemSpawner : MonoBehaviour {
 			if (i == randomPowerUp)
 			{
 				if (Random.value < 0.25f)
-					Instantiate (powerUpFood[listItem[ch, lvl, stg].itemFood[type - 1]], new Vector3(listPattern[ch, lvl, type].patternX[i], -listPattern[ch, lvl, type].patternZ[i] - 100, listPattern[ch, lvl, type].patternZ[i] + 100), new Quaternion(0,0,0,0));
+					Instantiate (powerUpFood[listItem[ch, lvl, stg].itemFood[type - 1]], new Vector3(listPattern[ch, lvl, type].patternX[i], -listPattern[ch, lvl, type].patternZ[i] - 100, listPattern[ch, lvl, type].patternZ[i] + 100), Quaternion.identity);
 				
 				else 
-					Instantiate (powerUpDrink[listItem[ch, lvl, stg].itemDrink[type - 1]], new Vector3(listPattern[ch, lvl, type].patternX[i], -listPattern[ch, lvl, type].patternZ[i] - 100, listPattern[ch, lvl, type].patternZ[i] + 100), new Quaternion(0,0,0,0));
+					Instantiate (powerUpDrink[listItem[ch, lvl, stg].itemDrink[type - 1]], new Vector3(listPattern[ch, lvl, type].patternX[i], -listPattern[ch, lvl, type].patternZ[i] - 100, listPattern[ch, lvl, type].patternZ[i] + 100), Quaternion.identity);
 			}
 			
 			else if (objObstacle[listPattern[ch, lvl, type].patternObst[i]] != null)
 			{
 				if (Random.value < 0.8f)
-					Instantiate (objObstacle[listPattern[ch, lvl, type].patternObst[i]], new Vector3(listPattern[ch, lvl, type].patternX[i], -listPattern[ch, lvl, type].patternZ[i] - 100, listPattern[ch, lvl, type].patternZ[i] + 100), new Quaternion(0,0,0,0));
+					Instantiate (objObstacle[listPattern[ch, lvl, type].patternObst[i]], new Vector3(listPattern[ch, lvl, type].patternX[i], -listPattern[ch, lvl, type].patternZ[i] - 100, listPattern[ch, lvl, type].patternZ[i] + 100), Quaternion.identity);
 			}
 		}
 	}
@@ -284,9 +284,9 @@ public class FieldItemSpawner : MonoBehaviour {
 			{
 				lastBasementCart = objPlayer.GetComponent<PlayerController>().runDistance;
 				if (Random.value < 0.5f)
-					Instantiate (basementCart, new Vector3(-50, 100, -100), new Quaternion(0,0,0,0));
+					Instantiate (basementCart, new Vector3(-50, 100, -100), Quaternion.identity);
 				else
-					Instantiate (basementCart, new Vector3(49, 100, -100), new Quaternion(0,0,0,0));
+					Instantiate (basementCart, new Vector3(49, 100, -100), Quaternion.identity);
 			}
 		}
 	}

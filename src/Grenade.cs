@@ -73,12 +73,12 @@ public class Grenade : MonoBehaviour
 		{
 			if (death != null)
 			{
-				Instantiate (death, new Vector3(transform.position.x, transform.position.y + 20, transform.position.z), new Quaternion(0, 0, 0, 0));
+				Instantiate (death, new Vector3(transform.position.x, transform.position.y + 20, transform.position.z), Quaternion.identity);
 			}
 
 			if (corpse != null)
 			{
-				Instantiate (corpse, transform.position, new Quaternion(0, 0, 0, 0));
+				Instantiate (corpse, transform.position, Quaternion.identity);
 			}
 			
 			Destroy (gameObject);

@@ -338,18 +338,21 @@ public class PlayerController : MonoBehaviour, ITFSMClient {
 		if (penalty > 0){
 			isHit = true;
 		}
-		playerSpeed = playerSpeed * (1-0.1f*penalty);
+		playerSpeed = defaultSpeed * (1-0.1f*penalty);
+		speedChangeTime = Time.time + duration;
 		StartCoroutine(RestoreSpeed(duration));
 	}
 
 	IEnumerator RestoreSpeed(float duration) {
 		if (speedIsChanged) {
 			yield return new WaitForSeconds(duration);
+			if (Time.time < speedChangeTime) yield break;
 			speedIsChanged = false;
 			if (isHit) {
 				isHit = false;
 			}
 			playerSpeed = defaultSpeed;
+			gameObject.SendMessage("CheckPlayerSpriteSpeed");
 		}
 	}
 

@@ -35,4 +35,10 @@ public class PlayerEffectAnimation : MonoBehaviour {
 			Destroy(gameObject);
 		}
 	}
+
+	void OnDestroy () {
+		if (Messenger.eventTable.ContainsKey("StopEffect")){
+			Messenger.RemoveListener<int>("StopEffect", OnStopEffect);
+		}
+	}
 }

@@ -175,6 +175,7 @@ public class PlayerFire : MonoBehaviour {
 	}
 	
 	void StartFire () {
+		if (fireActive) return;
 		fireActive = true;
 		StartCoroutine(FireWeapon(damage, shotAngle, cooldown, bulletType, fireMode, maxAmmo, reload));
 	}

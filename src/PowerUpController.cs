@@ -35,6 +35,7 @@ public class PowerUpController : MonoBehaviour {
 	public float damageDuration; // seconds
 	public float scoreMultiplier;
 	public float scoreMultiplierDuration;
+	public float multiplierGainTime;
 	
 	// Variables
 	public int gainedPowerUpAmt;
@@ -147,6 +148,7 @@ public class PowerUpController : MonoBehaviour {
 	}
 	
 	void OnGeneratePowerUp (float posX, float posZ) {
+		if (possiblePowerUpAmt == 0) return;
 		gainedPowerUp = availablePowerUps[UnityEngine.Random.Range(0, possiblePowerUpAmt)];
 		Debug.Log("Generated: " + gainedPowerUp);
 		ShowFloatingPowerUp(gainedPowerUp, posX, posZ);
@@ -214,8 +216,9 @@ public class PowerUpController : MonoBehaviour {
 	
 	IEnumerator ScoreMultiplier (float multiplier) {
 		scoreMultiplier = multiplier;
+		multiplierGainTime = Time.time;
 		yield return new WaitForSeconds(scoreMultiplierDuration);
-		scoreMultiplier = 1;
+		if (Time.time >= multiplierGainTime + scoreMultiplierDuration) scoreMultiplier = 1;
 	}
 	
 	void OnReceivePowerUp (int type) {

@@ -166,9 +166,9 @@ public class ScoreScreenController : MonoBehaviour {
 			//record for next play
 			gameData.GetComponent<GameData>().socialBonusUsed[num] = true;
 			//get 10% extra
-			gameData.GetComponent<GameData>().playerScore = Mathf.FloorToInt ( gameData.GetComponent<GameData>().playerScore * 1.1f );
 			gameData.GetComponent<GameData>().playerGainedScore += Mathf.FloorToInt ( gameData.GetComponent<GameData>().playerScore * 0.1f );
 			gameData.GetComponent<GameData>().playerTotalScore += Mathf.FloorToInt ( gameData.GetComponent<GameData>().playerScore * 0.1f );
+			gameData.GetComponent<GameData>().playerScore = Mathf.FloorToInt ( gameData.GetComponent<GameData>().playerScore * 1.1f );
 			ShowScores ();
 		}
 	}

@@ -47,7 +47,7 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-		// An all-zero quaternion (the scripts' `new Quaternion(0,0,0,0)`) acts as the identity.
+		// An all-zero quaternion acts as the identity.
 		Quaternion Valid { get { return x == 0 && y == 0 && z == 0 && w == 0 ? identity : this; } }
 
 		static Quaternion AngleAxis(float degrees, float ax, float ay, float az)

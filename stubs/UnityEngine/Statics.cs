@@ -23,7 +23,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-		static readonly HashSet<string> buttons = new HashSet<string>();
+		static readonly HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3];
 
@@ -31,17 +31,18 @@ namespace UnityEngine
 
 		static void Clear()
 		{
-			held.Clear(); down.Clear(); buttons.Clear(); axes.Clear();
+			held.Clear(); down.Clear(); buttons.Clear(); buttonsDown.Clear(); axes.Clear();
 			Array.Clear(mouseHeld, 0, 3); Array.Clear(mouseDown, 0, 3);
 			mousePosition = Vector3.zero; acceleration = Vector3.zero;
 		}
 
-		// A key or mouse button counts as pressed in the frame after it went down.
-		internal static void EndFrame() { down.Clear(); Array.Clear(mouseDown, 0, 3); }
+		// A key, button or mouse button counts as pressed in the frame after it went down.
+		internal static void EndFrame() { down.Clear(); buttonsDown.Clear(); Array.Clear(mouseDown, 0, 3); }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
+		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
 		public static Vector3 mousePosition { get; private set; }
@@ -52,7 +53,7 @@ namespace UnityEngine
 			if (isHeld && held.Add(key)) down.Add(key);
 			if (!isHeld) held.Remove(key);
 		}
-		public static void SetButton(string buttonName, bool isHeld) { if (isHeld) buttons.Add(buttonName); else buttons.Remove(buttonName); }
+		public static void SetButton(string buttonName, bool isHeld) { if (isHeld && buttons.Add(buttonName)) buttonsDown.Add(buttonName); if (!isHeld) buttons.Remove(buttonName); }
 		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 		public static void SetMouseButton(int button, bool isHeld)
 		{

@@ -245,6 +245,24 @@ public class EnemyTests : HostTest
 		GameObject floating = GameObject.Find(drop) ?? GameObject.Find("floating/" + drop);
 		Assert.Equal(new Vector3(at.x, 120, at.z), floating.transform.position);
 		Assert.IsType<EnemyPowerUp.Die>(carrier.CurrentState);
+
+		// With no power-up bought yet, it drops nothing.
+		Restart();
+		Stage(1, 1, 3, d => d.upgradeLevels[8] = 3);
+		carrier = Await("enemy_powerUp", 10).GetComponent<EnemyPowerUp>();
+		Assert.True(Engine.RunUntil(() => { SteerTo(carrier.gameObject); return carrier.isDead; }, 10));
+		Engine.Step();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void WalkersThatRunIntoEachOtherStepApartAlongTheField()
+	{
+		Stage(1, 1, 3);
+		Func<float, Enemy> walker = z => ((GameObject)UnityEngine.Object.Instantiate(spawner.walkers[0], new Vector3(0, -z, z), Quaternion.identity)).GetComponent<Enemy>();
+		Enemy ahead = walker(-78), behind = walker(-80);
+		Engine.Run(0.2f);
+		Assert.True(ahead.transform.position.z - behind.transform.position.z > 10);
 	}
 
 	[Fact]

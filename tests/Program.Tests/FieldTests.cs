@@ -48,7 +48,16 @@ public class FieldTests : FieldRunTest
 		Assert.Equal(health - 10, player.playerHealth);
 		Assert.Equal(70, player.playerSpeed, 3);
 		Assert.True(Engine.RunUntil(() => obstacle == null, 0.2f));
-		Engine.Run(1);
+		Engine.Run(0.4f);
+		// A second one, that would last five seconds, run into: the same slow, for a second from then.
+		obstacle = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("obstacles/obst_2_1"), player.transform.position, Quaternion.identity);
+		obstacle.GetComponent<FieldObstacle>().itemDuration = 5;
+		Engine.Run(0.2f);
+		Assert.Equal(health - 20, player.playerHealth);
+		Assert.Equal(70, player.playerSpeed, 3);
+		Engine.Run(0.5f);
+		Assert.Equal(70, player.playerSpeed, 3);
+		Engine.Run(0.5f);
 		Assert.Equal(100, player.playerSpeed);
 		Assert.False(player.isHit);
 	}
@@ -105,8 +114,12 @@ public class FieldTests : FieldRunTest
 		GameObject log = null;
 		float way = 0;
 		Func<Enemy[]> ahead = () => Walkers(e => Math.Abs(e.transform.position.z - log.transform.position.z) < 10 && (e.transform.position.x - log.transform.position.x) * way > 0);
-		Assert.True(KeepToTheWarnedLane(() => (log = GameObject.Find("log(Clone)")) != null && (way = log.transform.position.x < 0 ? 1 : -1) != 0 && ahead().Length > 0, 200));
+		Assert.True(KeepToTheWarnedLane(() => (log = GameObject.Find("log(Clone)")) != null, 200));
+		way = log.transform.position.x < 0 ? 1 : -1;
+		UnityEngine.Object.Instantiate(Find<EnemySpawner>("Level Controller").walkers[0], log.transform.position + new Vector3(way * 15, 0, 0), Quaternion.identity);
+		Engine.Step();
 		Enemy[] hit = ahead();
+		Assert.NotEmpty(hit);
 		Assert.True(Engine.RunUntil(() => log == null, 1));
 		Assert.All(hit, e => Assert.True(e.isDead));
 		Assert.True(GameObject.Find("logSmash(Clone)").transform.position.x * way > 55);

@@ -31,7 +31,7 @@ public class GameplayTests : HostTest
 	static Enemy Zombie(float x, float z, float health = 100)
 	{
 		GameObject walker = Find("Level Controller").GetComponent<EnemySpawner>().walkers[0];
-		Enemy e = ((GameObject)UnityEngine.Object.Instantiate(walker, new Vector3(x, -z, z), new Quaternion(0, 0, 0, 0))).GetComponent<Enemy>();
+		Enemy e = ((GameObject)UnityEngine.Object.Instantiate(walker, new Vector3(x, -z, z), Quaternion.identity)).GetComponent<Enemy>();
 		e.maxHealth = health;
 		return e;
 	}
@@ -241,6 +241,10 @@ public class GameplayTests : HostTest
 		Assert.Equal(0, X);
 		Engine.Run(0.1f);
 		Assert.True(X > 0);
+		float x = X;
+		Press("Melee Button", false);
+		Engine.Run(0.1f);
+		Assert.True(X > x);
 	}
 
 	// An obstacle of the field in the player's path.

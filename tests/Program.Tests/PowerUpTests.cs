@@ -175,7 +175,7 @@ public class PowerUpTests : FieldRunTest
 		FieldItemSpawner spawner = Find<FieldItemSpawner>("Field Item Spawner");
 		spawner.spawnFood = false;
 		MultiplierNotice notice = GameObject.Find("HUD").transform.Cast<Transform>().Select(t => t.GetComponent<MultiplierNotice>()).Single(m => m != null);
-		Func<int, float, GameObject> food = (n, x) => (GameObject)UnityEngine.Object.Instantiate(spawner.powerUpFood[n], new Vector3(x, -99, 100), new Quaternion(0, 0, 0, 0));
+		Func<int, float, GameObject> food = (n, x) => (GameObject)UnityEngine.Object.Instantiate(spawner.powerUpFood[n], new Vector3(x, -99, 100), Quaternion.identity);
 		Func<GameObject, float> runInto = go => Until(go, () => { SteerTo(go.transform.position.x); return go.transform.position.z; });
 		Assert.True(Engine.RunUntil(() => Tagged("Player Bullet").Length > 0, 2));
 		float damage = NewestBullet().damage;
@@ -217,6 +217,7 @@ public class PowerUpTests : FieldRunTest
 		Engine.Run(0.6f);
 		Assert.Equal(100, player.playerSpeed);
 		Assert.True(effect == null);
+		Assert.False(Messenger.eventTable.ContainsKey("StopEffect"));
 	}
 
 	[Fact]

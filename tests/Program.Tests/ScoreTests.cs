@@ -233,8 +233,8 @@ public class ScoreTests : HostTest
 		Assert.Equal(new[] { "user_games_activity", "publish_actions" }, FacebookAndroid.Permissions);
 		Assert.Matches(Texts(665, 77), Facebook.instance.Posts.Single());
 		Assert.Equal("Gained 10%\nextra gold!", Shown(Find("Social Text")));
-		Assert.Equal(new[] { 440, 709, 709 }, new[] { data.playerScore, data.playerGainedScore, data.playerTotalScore });
-		Assert.Equal(new[] { "440", "709", "709" }, new[] { "Score", "Gained Gold", "Total Gold" }.Select(l => Shown(Find(l))));
+		Assert.Equal(new[] { 440, 705, 705 }, new[] { data.playerScore, data.playerGainedScore, data.playerTotalScore });
+		Assert.Equal(new[] { "440", "705", "705" }, new[] { "Score", "Gained Gold", "Total Gold" }.Select(l => Shown(Find(l))));
 		Click(Find("Social Okay"));
 		Assert.Null(Find("Social Notification"));
 
@@ -247,7 +247,7 @@ public class ScoreTests : HostTest
 		Click(Find("Twitter"));
 		Engine.Step();
 		Assert.True(TwitterAndroid.isLoggedIn());
-		Assert.Matches(Texts(709, 77) + ".* @examplestudio #\\w+ .+ http://store.example/app$", TwitterAndroid.Posts.Single());
+		Assert.Matches(Texts(705, 77) + ".* @examplestudio #\\w+ .+ http://store.example/app$", TwitterAndroid.Posts.Single());
 		Assert.Equal(484, data.playerScore);
 		Assert.Empty(Engine.Errors);
 	}
