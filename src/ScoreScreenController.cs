@@ -168,6 +168,7 @@ public class ScoreScreenController : MonoBehaviour {
 			//get 10% extra
 			gameData.GetComponent<GameData>().playerGainedScore += Mathf.FloorToInt ( gameData.GetComponent<GameData>().playerScore * 0.1f );
 			gameData.GetComponent<GameData>().playerTotalScore += Mathf.FloorToInt ( gameData.GetComponent<GameData>().playerScore * 0.1f );
+			gameData.GetComponent<GameData>().gold += Mathf.FloorToInt ( gameData.GetComponent<GameData>().playerScore * 0.1f );
 			gameData.GetComponent<GameData>().playerScore = Mathf.FloorToInt ( gameData.GetComponent<GameData>().playerScore * 1.1f );
 			ShowScores ();
 		}

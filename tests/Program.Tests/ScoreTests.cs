@@ -233,7 +233,7 @@ public class ScoreTests : HostTest
 		Assert.Equal(new[] { "user_games_activity", "publish_actions" }, FacebookAndroid.Permissions);
 		Assert.Matches(Texts(665, 77), Facebook.instance.Posts.Single());
 		Assert.Equal("Gained 10%\nextra gold!", Shown(Find("Social Text")));
-		Assert.Equal(new[] { 440, 705, 705 }, new[] { data.playerScore, data.playerGainedScore, data.playerTotalScore });
+		Assert.Equal(new[] { 440, 705, 705, 705 }, new[] { data.playerScore, data.playerGainedScore, data.playerTotalScore, data.gold });
 		Assert.Equal(new[] { "440", "705", "705" }, new[] { "Score", "Gained Gold", "Total Gold" }.Select(l => Shown(Find(l))));
 		Click(Find("Social Okay"));
 		Assert.Null(Find("Social Notification"));
