@@ -259,8 +259,7 @@ public class EnemyTests : HostTest
 	public void WalkersThatRunIntoEachOtherStepApartAlongTheField()
 	{
 		Stage(1, 1, 3);
-		Func<float, Enemy> walker = z => ((GameObject)UnityEngine.Object.Instantiate(spawner.walkers[0], new Vector3(0, -z, z), Quaternion.identity)).GetComponent<Enemy>();
-		Enemy ahead = walker(-78), behind = walker(-80);
+		Enemy ahead = Zombie(0, -78), behind = Zombie(0, -80);
 		Engine.Run(0.2f);
 		Assert.True(ahead.transform.position.z - behind.transform.position.z > 10);
 	}

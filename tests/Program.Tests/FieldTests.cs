@@ -116,7 +116,7 @@ public class FieldTests : FieldRunTest
 		Func<Enemy[]> ahead = () => Walkers(e => Math.Abs(e.transform.position.z - log.transform.position.z) < 10 && (e.transform.position.x - log.transform.position.x) * way > 0);
 		Assert.True(KeepToTheWarnedLane(() => (log = GameObject.Find("log(Clone)")) != null, 200));
 		way = log.transform.position.x < 0 ? 1 : -1;
-		UnityEngine.Object.Instantiate(Find<EnemySpawner>("Level Controller").walkers[0], log.transform.position + new Vector3(way * 15, 0, 0), Quaternion.identity);
+		Zombie(log.transform.position.x + way * 15, log.transform.position.z);
 		Engine.Step();
 		Enemy[] hit = ahead();
 		Assert.NotEmpty(hit);

@@ -27,15 +27,6 @@ public class GameplayTests : HostTest
 	static void Press(string button, bool down) { Find(button).SendMessage("OnPress", down); }
 	float X { get { return player.transform.position.x; } }
 
-	// A zombie of the stage's first kind where the spawner would put one, made tough so it outlives a few hits.
-	static Enemy Zombie(float x, float z, float health = 100)
-	{
-		GameObject walker = Find("Level Controller").GetComponent<EnemySpawner>().walkers[0];
-		Enemy e = ((GameObject)UnityEngine.Object.Instantiate(walker, new Vector3(x, -z, z), Quaternion.identity)).GetComponent<Enemy>();
-		e.maxHealth = health;
-		return e;
-	}
-
 	[Fact]
 	public void TiltSteersWithinTheFieldAndTheDynamicCameraFollows()
 	{

@@ -47,6 +47,15 @@ public abstract class HostTest : IDisposable
 		return result;
 	}
 
+	// A zombie of the stage's first kind where the spawner would put one, made tough so it outlives a few hits.
+	protected static Enemy Zombie(float x, float z, float health = 100)
+	{
+		GameObject walker = GameObject.Find("Level Controller").GetComponent<EnemySpawner>().walkers[0];
+		Enemy e = ((GameObject)UnityEngine.Object.Instantiate(walker, new Vector3(x, -z, z), Quaternion.identity)).GetComponent<Enemy>();
+		e.maxHealth = health;
+		return e;
+	}
+
 	protected static void Click(GameObject go) { go.SendMessage("OnClick"); }
 	protected static string Shown(GameObject label) { return label.GetComponent<tk2dTextMesh>().shownText; }
 }
