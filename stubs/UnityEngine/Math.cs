@@ -47,9 +47,6 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-		// An all-zero quaternion acts as the identity.
-		Quaternion Valid { get { return x == 0 && y == 0 && z == 0 && w == 0 ? identity : this; } }
-
 		static Quaternion AngleAxis(float degrees, float ax, float ay, float az)
 		{
 			double half = degrees * Math.PI / 360.0;
@@ -65,7 +62,6 @@ namespace UnityEngine
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
-			a = a.Valid; b = b.Valid;
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
 				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -75,7 +71,6 @@ namespace UnityEngine
 
 		public static Vector3 operator *(Quaternion q, Vector3 v)
 		{
-			q = q.Valid;
 			float x2 = q.x * 2, y2 = q.y * 2, z2 = q.z * 2;
 			float xx = q.x * x2, yy = q.y * y2, zz = q.z * z2, xy = q.x * y2, xz = q.x * z2, yz = q.y * z2;
 			float wx = q.w * x2, wy = q.w * y2, wz = q.w * z2;
@@ -85,13 +80,13 @@ namespace UnityEngine
 				(xz - wy) * v.x + (yz + wx) * v.y + (1 - (xx + yy)) * v.z);
 		}
 
-		public static Quaternion Inverse(Quaternion q) { q = q.Valid; return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		public Vector3 eulerAngles
 		{
 			get
 			{
-				Quaternion q = Valid;
+				Quaternion q = this;
 				double m12 = 2 * (q.y * q.z - q.w * q.x);
 				double m02 = 2 * (q.x * q.z + q.w * q.y), m22 = 1 - 2 * (q.x * q.x + q.y * q.y);
 				double m10 = 2 * (q.x * q.y + q.w * q.z), m11 = 1 - 2 * (q.x * q.x + q.z * q.z);
