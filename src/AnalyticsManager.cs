@@ -35,9 +35,9 @@ public class AnalyticsManager : MonoBehaviour {
 		EndTrackScene();
 	}
 
-    void OnApplicationPause(bool focus)
+    void OnApplicationPause(bool paused)
     {
-        if (focus) {
+        if (paused) {
             FlurryAndroid.onEndSession();
             isRunning = false;
         } else {
