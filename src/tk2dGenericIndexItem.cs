@@ -14,8 +14,7 @@ public class tk2dGenericIndexItem {
 	public tk2dGenericIndexItem(string guid) { assetGUID = guid; }
 
 	public string AssetName { get {
-		string assetName = "unknown";
-		return assetName;
+		return "unknown";
 	} }
 
 	public T GetAsset<T>() where T : UnityEngine.Object {
